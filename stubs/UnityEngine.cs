@@ -91,7 +91,10 @@ namespace UnityEngine
             if (script != null)
             {
                 script.Call("Awake", null);
-                Activate();
+                if (activeInHierarchy)
+                {
+                    script.RunStart();
+                }
             }
             return component;
         }
@@ -103,7 +106,7 @@ namespace UnityEngine
             {
                 received |= script.Call(methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.Log("Error: SendMessage " + methodName + " has no receiver");
             }
