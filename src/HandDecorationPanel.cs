@@ -268,7 +268,7 @@ public class HandDecorationPanel : BasePanel
         // RequireReceiver logs an error if nothing handles the message.
         if (gemParent[index].transform.childCount > 0)
         {
-            isolatedFingerScene.SendMessage("ChangeGemContainerParent",gemParent[index].transform.GetChild(0), UnityEngine.SendMessageOptions.RequireReceiver);
+            isolatedFingerScene.SendMessage("ChangeGemContainerParent",gemParent[index].transform.GetChild(0), SendMessageOptions.RequireReceiver);
         }
 
         nailPainter.AssignNailTexture(nailTex.mainTexture);
@@ -295,7 +295,7 @@ public class HandDecorationPanel : BasePanel
             NailTexture[Singleton<GameManager>.Instance.previousTappedNail].mainTexture = GameObject.Instantiate(Singleton<GameManager>.Instance.decoratedNail.mainTexture) as Texture;
             Singleton<GameManager>.Instance.decoratedNail.mainTexture = null;
 
-            System.GC.Collect();
+            GC.Collect();
             Resources.UnloadUnusedAssets();
 
             if (Singleton<GameManager>.Instance.decoratedPattren.mainTexture != null)
@@ -305,7 +305,7 @@ public class HandDecorationPanel : BasePanel
                 // cloned.
                 PattrenTexture[Singleton<GameManager>.Instance.previousTappedNail].mainTexture = Singleton<GameManager>.Instance.decoratedPattren.mainTexture;
                 Singleton<GameManager>.Instance.decoratedPattren.mainTexture = null;
-                System.GC.Collect();
+                GC.Collect();
                 Resources.UnloadUnusedAssets();
             }
            if(Singleton<GameManager>.Instance.decoratedGems!=null)
@@ -327,13 +327,13 @@ public class HandDecorationPanel : BasePanel
             for (int i=0;i<5;i++)
             {
                 NailTexture[i].mainTexture = null;
-                System.GC.Collect();
+                GC.Collect();
                 // Every nail gets a separate clone of the same decorated texture.
                 NailTexture[i].mainTexture = GameObject.Instantiate(Singleton<GameManager>.Instance.decoratedNail.mainTexture) as Texture;
                 if (Singleton<GameManager>.Instance.decoratedPattren.mainTexture != null)
                 {
                     PattrenTexture[i].mainTexture = null;
-                    System.GC.Collect();
+                    GC.Collect();
                     PattrenTexture[i].mainTexture = Singleton<GameManager>.Instance.decoratedPattren.mainTexture;
                 }
                 if (Singleton<GameManager>.Instance.decoratedGems != null)

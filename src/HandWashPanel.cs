@@ -26,8 +26,7 @@ public class HandWashPanel : BasePanel
     public void TableItemListner(GameObject toolParent,GameObject tool)
     {
         // The tool's parent object must be named with the index of its screen item.
-        int k = int.Parse(toolParent.name);
-        screenItems[k].SetActive(true);
+        screenItems[int.Parse(toolParent.name)].SetActive(true);
         toolParent.GetComponent<TweenScale>().PlayForward();
         tool.GetComponent<TweenScale>().enabled = false;
         tool.transform.localScale = Vector3.one;
