@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Decoration screen. The field i holds the category chosen in TableItemListner (0 nails, 1 skin, 2
+/// Decoration screen. The field category holds the index chosen in TableItemListner (0 nails, 1 skin, 2
 /// rings, 3 backgrounds), and OnItemClicked reads it to decide how an item is applied.
 /// </summary>
 public class HandDecorationPanel : BasePanel
@@ -23,7 +23,7 @@ public class HandDecorationPanel : BasePanel
     public GameObject guid;    
     int fingerNumber;   
     
-    int i;
+    int category;
     string tempitemName;
     string tempParentName;
 
@@ -138,17 +138,17 @@ public class HandDecorationPanel : BasePanel
         subItemsGrid.SetActive(true);
          // name must parse as an int from 0 to 3, since four sub scroll views are toggled and the
          // index is kept for later item clicks.
-         i =int.Parse(name);
-        if (i == 0)
+         category =int.Parse(name);
+        if (category == 0)
         {
             visualCue1.SetActive(false);
         }
-        SubScrollViews[i].SetActive(true);
+        SubScrollViews[category].SetActive(true);
         // The bound 4 assumes SubScrollViews has at least four entries; only the chosen one stays
         // active.
         for (int j = 0; j < 4; j++)
         {
-            if (j != i)
+            if (j != category)
             {
                 SubScrollViews[j].SetActive(false);
             }
@@ -157,7 +157,7 @@ public class HandDecorationPanel : BasePanel
 
     public void OnItemClicked(string itemName,string parentName)
     {
-        if (i == 0)
+        if (category == 0)
         {
             if (!Singleton<GameManager>.Instance.nailsDictionary[itemName].isLocked)
             {
@@ -189,7 +189,7 @@ public class HandDecorationPanel : BasePanel
                 GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopUp);
             }
         }
-        else if (i == 2)
+        else if (category == 2)
         {
 
             if (!Singleton<GameManager>.Instance.RingsDictionary[itemName].isLocked)
@@ -213,13 +213,13 @@ public class HandDecorationPanel : BasePanel
         {
             // Skin choices have no lock check, and the name of the loaded texture is recorded in
             // GameManager.
-            if (i == 1)
+            if (category == 1)
             {
-                screenTextures[i].mainTexture = Resources.Load<Texture>(parentName + "/" + itemName);
-                Singleton<GameManager>.Instance.handimagename = screenTextures[i].mainTexture.name;
+                screenTextures[category].mainTexture = Resources.Load<Texture>(parentName + "/" + itemName);
+                Singleton<GameManager>.Instance.handimagename = screenTextures[category].mainTexture.name;
                 Debug.Log(Singleton<GameManager>.Instance.handimagename);
            }
-            if (i == 3)
+            if (category == 3)
             {
                 if (!Singleton<GameManager>.Instance.backgroundsDictionary[itemName].isLocked)
                 {
