@@ -94,9 +94,9 @@ public class HandDecorationPanel : BasePanel
     {
         int i = 0;
 
-        foreach (string nailName in Singleton<GameManager>.Instance.skinShadesDictionary.Keys)
+        foreach (string skinName in Singleton<GameManager>.Instance.skinShadesDictionary.Keys)
         {
-            if (!Singleton<GameManager>.Instance.skinShadesDictionary[nailName].isLocked)
+            if (!Singleton<GameManager>.Instance.skinShadesDictionary[skinName].isLocked)
             {
                 skinsInGrid[i].transform.GetChild(0).gameObject.SetActive(false);
             }
@@ -108,9 +108,9 @@ public class HandDecorationPanel : BasePanel
     {
         int i = 0;
 
-        foreach (string nailName in Singleton<GameManager>.Instance.RingsDictionary.Keys)
+        foreach (string ringName in Singleton<GameManager>.Instance.RingsDictionary.Keys)
         {
-            if (!Singleton<GameManager>.Instance.RingsDictionary[nailName].isLocked)
+            if (!Singleton<GameManager>.Instance.RingsDictionary[ringName].isLocked)
             {
                 ringsInGrid[i].transform.GetChild(0).gameObject.SetActive(false);
             }
@@ -123,9 +123,9 @@ public class HandDecorationPanel : BasePanel
     {
         int i = 0;
 
-        foreach (string nailName in Singleton<GameManager>.Instance.backgroundsDictionary.Keys)
+        foreach (string backgroundName in Singleton<GameManager>.Instance.backgroundsDictionary.Keys)
         {
-            if (!Singleton<GameManager>.Instance.backgroundsDictionary[nailName].isLocked)
+            if (!Singleton<GameManager>.Instance.backgroundsDictionary[backgroundName].isLocked)
             {
                 backgroundsInGrid[i].transform.GetChild(0).gameObject.SetActive(false);
             }
